@@ -20,8 +20,11 @@ namespace Host
 			menu.mainBall = Picture("mainBall", canvas);
 			menu.userGems = Label("userGems", canvas);
 			menu.userRecord = Label("userRecord", canvas);
-			Label("collectionLabel", Button("collection", canvas, menu.ShowAllBallsPanel).transform, 1);
-			Label("challengesLabel", Button("challenges", canvas, menu.ShowChallengesPanel).transform, 2);
+			GameObject collection = Button("collection", canvas, menu.ShowAllBallsPanel), challengesButton = Button("challenges", canvas, menu.ShowChallengesPanel);
+			Label("collectionLabel", collection.transform, 1);
+			Label("challengesLabel", challengesButton.transform, 2);
+			collection.GetComponent<Button>().onClick.AddListener(menu.ClickAudio);
+			challengesButton.GetComponent<Button>().onClick.AddListener(menu.ClickAudio);
 			menu.panelRewarded = Button("panelRewarded", canvas, menu.RequestRewardedVideo);
 			menu.sfxOff = Obj("off", Button("sfx", canvas, () => menu.VolumeControl("Sound_SFX")).transform);
 			menu.musicOff = Obj("off", Button("music", canvas, () => menu.VolumeControl("Sound_Music")).transform);
