@@ -1,0 +1,164 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+	public class GameTests : GameTest
+	{
+		static GameObject[] Bases => GameObject.FindGameObjectsWithTag("base");
+		static ballController Control => Ball.GetComponent<ballController>();
+		static interfaceController Hud => Get<interfaceController>("Interface");
+
+		// Waits for the next platform and stops it this far above the one before.
+		static GameObject StopNext(float above = 0.05f)
+		{
+			Until(() => Bases.Last().GetComponent<baseController>().isFalling);
+			GameObject next = Bases.Last(), previous = Bases[Bases.Length - 2];
+			Until(() => next.transform.position.y - previous.transform.position.y < above);
+			Run("tap right");
+			return next;
+		}
+
+		static void Die(float x = 20f)
+		{
+			Ball.transform.position = new Vector3(x, -1, 0);
+			Engine.Step();
+		}
+
+		[Fact]
+		public void RunSpawnsTheChosenBallThatTheCameraAndHudFollow()
+		{
+			PlayerPrefs.SetInt("CURBALL", 2);
+			Play();
+			Assert.Equal("Football(Clone)", Ball.name);
+			Assert.Equal(0f, Ball.transform.position.x, 1);
+			int clouds = GameObject.FindGameObjectsWithTag("cloud").Length;
+			Assert.True(clouds > 0);
+			Color sky = Get<SpriteRenderer>("Main Camera/sky").color;
+			Assert.Equal(0.3f, sky.a);
+
+			Engine.Wait(3f);
+			Assert.Equal(1.95f, Ball.GetComponent<Rigidbody>().velocity.x, 1);
+			Assert.Equal(3f, Obj("Main Camera").transform.position.x - Ball.transform.position.x, 2);
+			Assert.Equal(Ball.transform.position.x.ToString("0.0"), Get<Text>("Interface/score").text);
+			Assert.Equal((Mathf.Max(0, Ball.transform.position.y)).ToString("0.0"), Get<Text>("Interface/height").text);
+			Assert.Equal(("+0%", "0", "51"), (Get<Text>("Interface/speed").text, Get<Text>("Interface/gemsQty").text, Get<Text>("Interface/fps").text));
+
+			Ball.transform.position = new Vector3(Ball.transform.position.x + 11, 20, 0);
+			Engine.Step();
+			Assert.NotEqual(sky.ToString(), Get<SpriteRenderer>("Main Camera/sky").color.ToString());
+			Assert.True(GameObject.FindGameObjectsWithTag("cloud").Length > clouds);
+		}
+
+		[Fact]
+		public void PlatformsFallAndStopPerfectOrBreak()
+		{
+			Play();
+			GameObject second = StopNext();
+			Assert.Equal(4.5f, second.transform.position.y);
+			Assert.Equal((1, "POWER x1"), (PlayerPrefs.GetInt("POWER"), Get<Text>("Power").text));
+			Assert.True(second.transform.Find("connectionEffect").gameObject.activeSelf);
+			Assert.True(second.GetComponent<baseController>().isActivated);
+
+			GameObject third = StopNext(0.35f);
+			Assert.Equal((0, ""), (PlayerPrefs.GetInt("POWER"), Get<Text>("Power").text));
+			Assert.False(third.GetComponent<baseController>().isActivated);
+			Until(() => third == null, 5);
+			Assert.Equal("broke", Get<AudioSource>("Sound_SFX").played.Last().name);
+		}
+
+		[Fact]
+		public void ObstaclesAndRingsAppearByChance()
+		{
+			Play();
+			baseGenerator generator = Get<baseGenerator>("GameController");
+			generator.obstacleProb = 100;
+			StopNext();
+			Assert.True(StopNext().transform.Find("obstacle").gameObject.activeSelf);
+			generator.obstacleProb = 0;
+			generator.ringProb = 100;
+			GameObject ringBase = StopNext();
+			Assert.False(ringBase.transform.Find("obstacle").gameObject.activeSelf);
+			Assert.NotNull(ringBase.transform.Find("ring1(Clone)"));
+		}
+
+		[Fact]
+		public void HoldLeftJumpsAndEarlyReleaseGivesAShortHop()
+		{
+			Play();
+			Engine.Wait(0.5f);
+			Run("hold left");
+			Rigidbody body = Ball.GetComponent<Rigidbody>();
+			Assert.Equal(4.2f, body.velocity.y, 1);
+			Engine.Wait(0.2f);
+			float rising = body.velocity.y;
+			Run("release left");
+			Assert.Equal((rising - 9.81f * Engine.FrameTime) * 0.3f, body.velocity.y, 3);
+			float falling = body.velocity.y;
+			Run("hold left");
+			Assert.True(body.velocity.y < falling);
+		}
+
+		[Fact]
+		public void ThreePerfectStopsLaunchTheBallAndABaseCatchesIt()
+		{
+			Play();
+			StopNext();
+			StopNext();
+			Assert.False(Control.doingImpulse);
+			StopNext();
+			Assert.True(Control.doingImpulse);
+			Assert.True(Ball.GetComponent<Rigidbody>().velocity.y > 3f);
+			Until(() => !Control.doingImpulse, 3);
+			GameObject catcher = Bases.Last();
+			Assert.False(catcher.GetComponent<baseController>().isFalling);
+			Assert.Equal(Ball.transform.position.y - 0.4f, catcher.transform.position.y, 1);
+		}
+
+		[Fact]
+		public void GemsAndRingsAddToTheGems()
+		{
+			Play();
+			Get<baseGenerator>("GameController").ringProb = 100;
+			StopNext();
+			Transform ring = StopNext().transform.Find("ring1(Clone)").Find("ring");
+			Until(() => PlayerPrefs.GetInt("GQTY") == 5, 10);
+			Assert.True(ring.parent.GetComponent<moveObject>().enabled);
+			Until(() => ring == null, 3);
+
+			GameObject gem = Bases[0].GetComponent<baseController>().gems[1];
+			Object.Instantiate(gem, Ball.transform.position, Quaternion.identity);
+			Engine.Step(2);
+			Object.Instantiate(gem, Ball.transform.position, Quaternion.identity);
+			Engine.Step(2);
+			Assert.Equal((15, "+10"), (PlayerPrefs.GetInt("GQTY"), Get<Text>("Interface/gemsSum").text));
+			Engine.Wait(1f);
+			Object.Instantiate(gem, Ball.transform.position, Quaternion.identity);
+			Engine.Step(2);
+			Assert.Equal("+5", Get<Text>("Interface/gemsSum").text);
+		}
+
+		[Fact]
+		public void GiftsGivePropulsionOrASpeedStep()
+		{
+			Play();
+			Engine.Wait(0.5f);
+			GameObject gift = Bases[0].GetComponent<baseController>().giftModel;
+			for (int i = 0; i < 6; i++)
+			{
+				int checkpoints = Control.checkpointsReached;
+				Object.Instantiate(gift, Ball.transform.position, Quaternion.identity);
+				Engine.Step();
+				string shown = Hud.giftImage.sprite.name;
+				if (shown == "propulsion")
+				{
+					Assert.True(Control.doingPropulsion && Ball.transform.Find("fire").gameObject.activeSelf);
+					Until(() => !Control.doingPropulsion, 5);
+				}
+				else Assert.Equal(shown == "faster" ? checkpoints + 1 : System.Math.Max(0, checkpoints - 1), Control.checkpointsReached);
+			}
+		}
+	}
+}
