@@ -160,5 +160,95 @@ namespace Tests
 				else Assert.Equal(shown == "faster" ? checkpoints + 1 : System.Math.Max(0, checkpoints - 1), Control.checkpointsReached);
 			}
 		}
+
+		[Fact]
+		public void PauseStopsTimeAndTheOptionsRestartOrExit()
+		{
+			Play();
+			Run("key escape");
+			Assert.Equal(0f, Time.timeScale);
+			float x = Ball.transform.position.x;
+			Engine.Wait(0.5f);
+			Assert.Equal(x, Ball.transform.position.x);
+			Assert.True(Obj("Interface/panelOptions").activeSelf);
+			Run("key escape", "wait 0.3");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(Obj("Interface/panelOptions").activeSelf);
+
+			Run("press Interface/pause", "press Interface/panelOptions/window/restart", "wait 0.1");
+			Assert.Equal(1f, Time.timeScale);
+			Assert.True(Ball.transform.position.x < 0.2f);
+			Run("press Interface/pause", "press Interface/panelOptions/window/exit");
+			Assert.Equal("menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Equal(1f, Time.timeScale);
+		}
+
+		[Fact]
+		public void TutorialStopsTheFirstGameOnly()
+		{
+			Run("press canvas/play", "wait 1");
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(Obj("Interface/panelTutorial/fase1").activeSelf && !Obj("Interface/panelTutorial/fase2").activeSelf);
+			Assert.Equal(0f, Ball.transform.position.x);
+			Run("press Interface/panelTutorial/fase1/next");
+			Assert.True(!Obj("Interface/panelTutorial/fase1").activeSelf && Obj("Interface/panelTutorial/fase2").activeSelf);
+			Run("press Interface/panelTutorial/fase2/play");
+			Assert.Equal((1f, 1), (Time.timeScale, PlayerPrefs.GetInt("TUTORIAL_DONE")));
+			Assert.False(Obj("Interface/panelTutorial").activeSelf);
+			Run("press Interface/pause", "press Interface/panelOptions/window/restart", "wait 0.1");
+			Assert.False(Obj("Interface/panelTutorial").activeSelf);
+			Assert.Equal(1f, Time.timeScale);
+		}
+
+		[Fact]
+		public void PropsMoveSpinAndDrift()
+		{
+			Transform title = Obj("canvas/title").transform;
+			Engine.Wait(1.5f);
+			Assert.InRange(title.position.y, 5.2f, 5.8f);
+			Engine.Wait(1.5f);
+			Assert.InRange(title.position.y, 10.6f, 11f);
+			Engine.Wait(3f);
+			Assert.InRange(title.position.y, -0.2f, 0.2f);
+
+			Play();
+			GameObject cloud = GameObject.FindGameObjectWithTag("cloud");
+			float cloudX = cloud.transform.position.x;
+			GameObject gem = Object.Instantiate(Bases[0].GetComponent<baseController>().gems[0], new Vector3(50, 50, 0), Quaternion.identity);
+			Engine.Wait(1f);
+			Assert.Equal(cloudX - 0.3f, cloud.transform.position.x, 2);
+			Assert.Equal(Quaternion.Euler(0, 90, 0).ToString(), gem.transform.rotation.ToString());
+
+			Get<baseGenerator>("GameController").ringProb = 100;
+			StopNext();
+			Transform ring = StopNext().transform.Find("ring1(Clone)");
+			Engine.Wait(0.5f);
+			Assert.InRange(ring.localPosition.y, 1.1f, 1.2f);
+		}
+
+		[Fact]
+		public void CameraLocksUnderTheBlockerAndThenRefusesImpulses()
+		{
+			Play();
+			Engine.Wait(2.1f);
+			Assert.True(Obj("Main Camera").GetComponent<camController>().allowImpulse());
+			Ball.transform.position = new Vector3(Ball.transform.position.x, 33, 0);
+			Engine.Step(2);
+			Assert.Equal(31f, Obj("Main Camera").transform.position.y, 2);
+			Assert.False(Obj("Main Camera").GetComponent<camController>().allowImpulse());
+		}
+
+		[Fact]
+		public void SoulFallsUnderHalfTheGravity()
+		{
+			PlayerPrefs.SetInt("CURBALL", 10);
+			Play();
+			Rigidbody body = Ball.GetComponent<Rigidbody>();
+			Assert.False(body.useGravity);
+			Ball.transform.position = new Vector3(0, 20, 0);
+			body.velocity = Vector3.zero;
+			Engine.Step(10);
+			Assert.Equal(-9.81f * 0.5f * 0.2f, body.velocity.y, 2);
+		}
 	}
 }
