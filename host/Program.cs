@@ -49,6 +49,7 @@ namespace Host
 			switch (words[0])
 			{
 				case "scene":
+					if (!new[] { "menu", "main", "graphics" }.Contains(arg)) return "unknown scene " + arg;
 					Engine.LoadScene(arg);
 					Engine.Step();
 					return "";
@@ -74,7 +75,8 @@ namespace Host
 					Engine.Step();
 					return "";
 				case "wait":
-					Engine.Wait(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+					if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds)) return "wait SECONDS";
+					Engine.Wait(seconds);
 					return "";
 				case "screen":
 					return ShowScreen();

@@ -21,12 +21,6 @@ namespace Tests
 			return next;
 		}
 
-		static void Die(float x = 20f)
-		{
-			Ball.transform.position = new Vector3(x, -1, 0);
-			Engine.Step();
-		}
-
 		[Fact]
 		public void RunSpawnsTheChosenBallThatTheCameraAndHudFollow()
 		{
@@ -146,12 +140,14 @@ namespace Tests
 			Play();
 			Engine.Wait(0.5f);
 			GameObject gift = Bases[0].GetComponent<baseController>().giftModel;
-			for (int i = 0; i < 6; i++)
+			System.Collections.Generic.HashSet<string> seen = new System.Collections.Generic.HashSet<string>();
+			for (int i = 0; i < 20 && seen.Count < 3; i++)
 			{
 				int checkpoints = Control.checkpointsReached;
 				Object.Instantiate(gift, Ball.transform.position, Quaternion.identity);
 				Engine.Step();
 				string shown = Hud.giftImage.sprite.name;
+				seen.Add(shown);
 				if (shown == "propulsion")
 				{
 					Assert.True(Control.doingPropulsion && Ball.transform.Find("fire").gameObject.activeSelf);
@@ -159,6 +155,7 @@ namespace Tests
 				}
 				else Assert.Equal(shown == "faster" ? checkpoints + 1 : System.Math.Max(0, checkpoints - 1), Control.checkpointsReached);
 			}
+			Assert.Equal(3, seen.Count);
 		}
 
 		[Fact]
