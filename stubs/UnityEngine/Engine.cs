@@ -75,8 +75,18 @@ namespace UnityEngine
 
 		public static void Release(int finger)
 		{
+			SetPhase(TouchPhase.Ended, t => t.fingerId == finger);
+		}
+
+		static void SetPhase(TouchPhase phase, Func<Touch, bool> which)
+		{
 			for (int i = 0; i < Input.touches.Count; i++)
-				if (Input.touches[i].fingerId == finger) Input.touches[i] = new Touch { fingerId = finger, position = Input.touches[i].position, phase = TouchPhase.Ended };
+			{
+				Touch touch = Input.touches[i];
+				if (!which(touch)) continue;
+				touch.phase = phase;
+				Input.touches[i] = touch;
+			}
 		}
 
 		public static void PressKey(KeyCode key) => Input.keys.Add(key);
@@ -97,14 +107,15 @@ namespace UnityEngine
 
 		public static Color? Emission(Renderer renderer) => emission.TryGetValue(renderer, out Color c) ? c : (Color?)null;
 
-		static List<MonoBehaviour> Running() => live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+		// The components of type T on the active objects of the scene.
+		internal static List<T> Active<T>() where T : class => live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 
 		static bool Runs(MonoBehaviour b) => !b.destroyed && b.started && b.enabled && b.gameObject.activeInHierarchy;
 
 		static void Frame()
 		{
 			Time.time += FrameTime * Time.timeScale;
-			foreach (MonoBehaviour b in Running())
+			foreach (MonoBehaviour b in Active<MonoBehaviour>())
 				if (!b.destroyed && b.awoken && !b.started && b.enabled && b.gameObject.activeInHierarchy)
 				{
 					b.started = true;
@@ -113,17 +124,17 @@ namespace UnityEngine
 			if (Time.timeScale > 0)
 			{
 				Time.inFixedStep = true;
-				foreach (MonoBehaviour b in Running()) if (Runs(b)) Send(b, "FixedUpdate");
+				foreach (MonoBehaviour b in Active<MonoBehaviour>()) if (Runs(b)) Send(b, "FixedUpdate");
 				Physics.Step(FrameTime);
 				Time.inFixedStep = false;
 			}
-			foreach (MonoBehaviour b in Running()) if (Runs(b)) Send(b, "Update");
+			foreach (MonoBehaviour b in Active<MonoBehaviour>()) if (Runs(b)) Send(b, "Update");
 			foreach (var c in coroutines.ToList())
 			{
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy || !Advance(c.routine)) coroutines.Remove(c);
 			}
 			RunInvokes();
-			foreach (MonoBehaviour b in Running()) if (Runs(b)) Send(b, "LateUpdate");
+			foreach (MonoBehaviour b in Active<MonoBehaviour>()) if (Runs(b)) Send(b, "LateUpdate");
 			Visibility();
 			EndOfFrame();
 		}
@@ -148,7 +159,7 @@ namespace UnityEngine
 			if (camera == null) return;
 			Vector3 c = camera.transform.position;
 			float h = camera.orthographicSize, w = h * camera.aspect;
-			foreach (Renderer r in live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Renderer>()).ToList())
+			foreach (Renderer r in Active<Renderer>())
 			{
 				Vector3 p = r.transform.position, s = r.transform.lossyScale / 2f;
 				bool inView = p.x + Math.Abs(s.x) >= c.x - w && p.x - Math.Abs(s.x) <= c.x + w && p.y + Math.Abs(s.y) >= c.y - h && p.y - Math.Abs(s.y) <= c.y + h;
@@ -161,8 +172,7 @@ namespace UnityEngine
 		{
 			Input.keys.Clear();
 			Input.touches.RemoveAll(t => t.phase == TouchPhase.Ended);
-			for (int i = 0; i < Input.touches.Count; i++)
-				if (Input.touches[i].phase == TouchPhase.Began) Input.touches[i] = new Touch { fingerId = Input.touches[i].fingerId, position = Input.touches[i].position, phase = TouchPhase.Stationary };
+			SetPhase(TouchPhase.Stationary, t => t.phase == TouchPhase.Began);
 			foreach (Object o in destroyQueue.ToList())
 			{
 				if (o is GameObject g)

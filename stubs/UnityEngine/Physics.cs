@@ -62,9 +62,6 @@ namespace UnityEngine
 		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		const float ContactSlop = 0.01f;
 
-		static IEnumerable<T> Active<T>() where T : Component =>
-			Engine.live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
-
 		static float Radius(SphereCollider s)
 		{
 			Vector3 scale = s.transform.lossyScale;
@@ -97,14 +94,14 @@ namespace UnityEngine
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
 		{
-			List<Collider> found = Active<BoxCollider>().Where(b => b.enabled && Penetration(position, radius - ContactSlop, b) != null).Cast<Collider>().ToList();
-			found.AddRange(Active<SphereCollider>().Where(s => s.enabled && Vector3.Distance(s.transform.position + s.center, position) <= radius + Radius(s)));
+			List<Collider> found = Engine.Active<BoxCollider>().Where(b => b.enabled && Penetration(position, radius - ContactSlop, b) != null).Cast<Collider>().ToList();
+			found.AddRange(Engine.Active<SphereCollider>().Where(s => s.enabled && Vector3.Distance(s.transform.position + s.center, position) <= radius + Radius(s)));
 			return found.ToArray();
 		}
 
 		internal static void Step(float dt)
 		{
-			List<Rigidbody> bodies = Active<Rigidbody>().ToList();
+			List<Rigidbody> bodies = Engine.Active<Rigidbody>();
 			foreach (Rigidbody body in bodies)
 			{
 				if (body.useGravity) body.velocity += gravity * dt;
@@ -115,7 +112,7 @@ namespace UnityEngine
 					body.transform.rotation = Quaternion.Euler(w.x * dt * 57.29578f, w.y * dt * 57.29578f, w.z * dt * 57.29578f) * body.transform.rotation;
 			}
 
-			List<BoxCollider> boxes = Active<BoxCollider>().Where(b => b.enabled).ToList();
+			List<BoxCollider> boxes = Engine.Active<BoxCollider>().Where(b => b.enabled).ToList();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
 			foreach (Rigidbody body in bodies)
