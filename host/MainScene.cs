@@ -27,7 +27,7 @@ namespace Host
 
 			GameObject initialBase = Base(false).At(0, 4.5f);
 			GameObject spot = Obj("spot", null).At(0, 5);
-			Obj("camBlocker", null, typeof(SpriteRenderer), typeof(camBlocker)).At(0, 36).transform.localScale = new Vector3(100000, 0.1f, 1);
+			Obj("camBlocker", null, typeof(SpriteRenderer), typeof(camBlocker)).At(0, 46).transform.localScale = new Vector3(100000, 0.1f, 1);
 
 			GameObject controller = Obj("GameController", null, typeof(baseGenerator), typeof(backgroundController), typeof(touchController));
 			controller.tag = "GameController";
@@ -74,7 +74,7 @@ namespace Host
 			Obj("obstacle", platform.transform, typeof(BoxCollider), typeof(MeshRenderer)).At(0.8f, 0.3f).Hidden()
 				.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 1);
 			Obj("connectionEffect", platform.transform).Hidden();
-			control.gemsPositions = Enumerable.Range(0, 8).Select(i => Obj("gemPosition" + i, platform.transform).At(-1.75f + i * 0.5f, 0.6f).transform).ToList();
+			control.gemsPositions = Enumerable.Range(0, 10).Select(i => Obj("gemPosition" + i, platform.transform).At(-1.8f + i * 0.4f, 0.6f).transform).ToList();
 			control.gems = new[] { 1, 5, 10 }.Select(Gem).ToArray();
 			control.giftModel = Prefab(Obj("gift", null, typeof(MeshRenderer), typeof(giftController)));
 			return platform;
@@ -176,7 +176,7 @@ namespace Host
 			Button("next", hud.panelWinChallenge.transform, hud.NextChallenge);
 			hud.panelChallengeFinished = ResultPanel("panelChallengeFinished", ui, 6, hud);
 			Picture("ballWon", hud.panelChallengeFinished.transform);
-			Button("next", hud.panelChallengeFinished.transform, hud.NextChallenge);
+			Button("next", hud.panelChallengeFinished.transform, hud.ExitGame);
 
 			hud.challengeProgress = Obj("challengeProgress", ui);
 			Picture("progress", hud.challengeProgress.transform).fillAmount = 0;

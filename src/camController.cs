@@ -7,13 +7,14 @@ using UnityEngine;
 public class camController : MonoBehaviour {
 
 	private GameObject player;
-	private Vector3 offset;
+	// The plain game's offset from the ball, kept at every start height.
+	public Vector3 offset = new Vector3(3, 1.5f, -10);
 	private bool locked = false;
 	private float maxY;
 
 	void Start () {
 		player = GameObject.FindGameObjectWithTag("Player");
-		offset = transform.position - player.transform.position;
+		transform.position = player.transform.position + offset;
 		float halfHeight = GetComponent<Camera>().orthographicSize;
 		// The ball does not move until both margins are set.
 		player.GetComponent<ballController>().setTopMargin(transform.position.y + halfHeight - player.transform.position.y);

@@ -368,7 +368,7 @@ public class interfaceController : MonoBehaviour {
 		float result = 0;
 		// Dividing by units/100 gives a percent, e.g. x = 150 with units 300 gives 150 / 3 = 50.
 		if (curCh.type == ChallengeType.Distance) result = player.transform.position.x / (curCh.units / 100);
-		else if (curCh.type == ChallengeType.Height) result = (player.transform.position.y - curCh.initialHeight) / (curCh.units / 100);
+		else if (curCh.type == ChallengeType.Height) result = (player.GetComponent<ballController>().maxHeightReached - curCh.initialHeight) / (curCh.units / 100);
 		else result = (Time.time - gameStarted) / (curCh.units / 100); // survival
 
 		// Clamped to 0..100, so the fill and label never go negative or past full.

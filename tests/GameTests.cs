@@ -132,6 +132,13 @@ namespace Tests
 			Object.Instantiate(gem, Ball.transform.position, Quaternion.identity);
 			Engine.Step(2);
 			Assert.Equal("+5", Get<Text>("Interface/gemsSum").text);
+
+			// Far into a run a base may hold ten gems.
+			Control.maxCheckpoints = 1;
+			Control.checkpointsReached = 9;
+			GameObject[] crowded = Enumerable.Range(0, 100).Select(i => Object.Instantiate(Get<baseGenerator>("GameController").baseObject)).ToArray();
+			Engine.Step();
+			Assert.Equal(10, crowded.Max(b => Enumerable.Range(0, b.transform.childCount).Count(i => b.transform.GetChild(i).GetComponent<gemController>() != null)));
 		}
 
 		[Fact]
@@ -229,9 +236,9 @@ namespace Tests
 			Play();
 			Engine.Wait(2.1f);
 			Assert.True(Obj("Main Camera").GetComponent<camController>().allowImpulse());
-			Ball.transform.position = new Vector3(Ball.transform.position.x, 33, 0);
+			Ball.transform.position = new Vector3(Ball.transform.position.x, 43, 0);
 			Engine.Step(2);
-			Assert.Equal(31f, Obj("Main Camera").transform.position.y, 2);
+			Assert.Equal(41f, Obj("Main Camera").transform.position.y, 2);
 			Assert.False(Obj("Main Camera").GetComponent<camController>().allowImpulse());
 		}
 

@@ -121,6 +121,15 @@ namespace Tests
 			Assert.Equal("Basket", Get<Image>("Interface/panelChallengeFinished/ballWon").sprite.name);
 
 			Run("press Interface/panelChallengeFinished/next");
+			Assert.Equal("menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			PlayerPrefs.SetInt("CHALLENGE", 7);
+			Run("scene main", "wait 0.1");
+			Assert.Equal(1.5f, Obj("Main Camera").transform.position.y - Ball.transform.position.y, 1);
+			Ball.transform.position = new Vector3(20, 20, 0);
+			Engine.Step();
+			Die(20, 16);
+			Assert.Equal("50%", Get<Text>("Interface/panelLose/score").text);
+			Run("press Interface/panelLose/exit");
 			PlayerPrefs.SetInt("CHALLENGE", 11);
 			Run("scene main", "wait 3");
 			Die();
