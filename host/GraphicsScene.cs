@@ -8,8 +8,6 @@ namespace Host
 	{
 		public static void Build()
 		{
-			Obj("Main Camera", null, typeof(Camera)).At(0, 0, -10).tag = "MainCamera";
-
 			GameObject cube = Obj("cube", null, typeof(MeshRenderer));
 			Engine.Prefab(cube);
 			GPUInstancingTest instancing = Obj("instancing", null).AddComponent<GPUInstancingTest>();

@@ -34,12 +34,7 @@ namespace Host
 			return g.GetComponent<Text>();
 		}
 
-		public static Image Picture(string name, Transform parent, Sprite sprite = null)
-		{
-			Image image = Obj(name, parent, typeof(Image)).GetComponent<Image>();
-			image.sprite = sprite;
-			return image;
-		}
+		public static Image Picture(string name, Transform parent) => Obj(name, parent, typeof(Image)).GetComponent<Image>();
 
 		public static GameObject Button(string name, Transform parent, UnityAction onClick)
 		{

@@ -13,6 +13,7 @@ namespace Host
 		public static void Main(string[] args)
 		{
 			int prefs = Array.IndexOf(args, "--prefs");
+			Engine.Online = !args.Contains("--offline");
 			Game.Start(prefs >= 0 && prefs + 1 < args.Length ? args[prefs + 1] : "player.prefs");
 			string line;
 			while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
@@ -56,6 +57,7 @@ namespace Host
 				case "press":
 					Button button = Find(arg)?.GetComponent<Button>();
 					if (button == null || !button.gameObject.activeInHierarchy || !button.interactable) return "cannot press " + arg;
+					Engine.StartPending();
 					button.onClick.Invoke();
 					Engine.Step();
 					return "";
@@ -140,6 +142,7 @@ namespace Host
 					state = state.Append("material=" + r.sharedMaterial.color).Append("block=" + block.GetColor("_Color"));
 					if (Engine.Emission(r) is Color emission) state = state.Append("emission=" + emission);
 				}
+				if (c is Image image) state = state.Append("sprite=" + image.sprite?.name);
 				if (c is AudioSource audio) state = state.Append("played=" + string.Join(",", audio.played.Select(a => a.name)));
 				lines.Add(c.GetType().Name + " " + string.Join(" ", state));
 			}

@@ -171,6 +171,7 @@ namespace Tests
 			Play();
 			Run("key escape");
 			Assert.Equal(0f, Time.timeScale);
+			Assert.Equal(0f, Get<CanvasGroup>("Interface/panelOptions/window").alpha);
 			float x = Ball.transform.position.x;
 			Engine.Wait(0.5f);
 			Assert.Equal(x, Ball.transform.position.x);
@@ -179,10 +180,10 @@ namespace Tests
 			Assert.Equal(1f, Time.timeScale);
 			Assert.False(Obj("Interface/panelOptions").activeSelf);
 
-			Run("press Interface/pause", "press Interface/panelOptions/window/restart", "wait 0.1");
-			Assert.Equal(1f, Time.timeScale);
+			Run("press Interface/pause", "press Interface/panelOptions/window/restart", "press Interface/pause");
+			Assert.Equal(0f, Time.timeScale);
 			Assert.True(Ball.transform.position.x < 0.2f);
-			Run("press Interface/pause", "press Interface/panelOptions/window/exit");
+			Run("press Interface/panelOptions/window/exit");
 			Assert.Equal("menu", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.Equal(1f, Time.timeScale);
 		}
@@ -214,6 +215,10 @@ namespace Tests
 			Assert.InRange(title.position.y, 10.6f, 11f);
 			Engine.Wait(3f);
 			Assert.InRange(title.position.y, -0.2f, 0.2f);
+			Transform play = Obj("canvas/play").transform;
+			float[] scales = Enumerable.Range(0, 200).Select(i => { Engine.Step(); return play.localScale.x; }).ToArray();
+			Assert.True(scales.Max() >= 1.1f && scales.Max() < 1.12f);
+			Assert.True(scales.Last() < scales.Max());
 
 			Play();
 			GameObject cloud = GameObject.FindGameObjectWithTag("cloud");

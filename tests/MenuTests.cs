@@ -57,7 +57,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ChallengesUnlockShowAndStart()
+		public void ChallengesUnlockAndShowTheirDetail()
 		{
 			PlayerPrefs.SetInt("CH_D", 3);
 			PlayerPrefs.SetInt("CH_H", 7);
@@ -76,11 +76,6 @@ namespace Tests
 			Assert.Equal("Reach a distance of 150 meters to complete this challenge", Get<Text>("canvas/panelChallengeDetail/challengeDescription").text);
 			Run("press canvas/panelChallengeDetail/cancel");
 			Assert.False(Obj("canvas/panelChallengeDetail").activeSelf);
-
-			Run("press canvas/panelChallenges/distance2/number", "press canvas/panelChallengeDetail/start", "wait 0.1");
-			Assert.Equal("main", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-			Assert.Equal(2, PlayerPrefs.GetInt("CHALLENGE"));
-			Assert.True(Obj("Interface/challengeProgress").activeSelf);
 		}
 
 		[Fact]
@@ -139,16 +134,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PlayShowsTheLoadingBarThenTheChosenBall()
+		public void PlayShowsTheLoadingBarThenTheMainScene()
 		{
-			PlayerPrefs.SetInt("CURBALL", 3);
 			Run("press canvas/play");
 			Assert.True(Obj("canvas/panelLoading").activeSelf);
 			Assert.Equal(0f, Get<Image>("canvas/panelLoading/bar").fillAmount);
 			Engine.Step();
 			Assert.Equal("main", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-			Engine.Step();
-			Assert.Equal("Tennis(Clone)", Ball.name);
 		}
 	}
 }

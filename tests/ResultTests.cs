@@ -82,11 +82,12 @@ namespace Tests
 			Assert.True(Obj("Interface/panelBallWon").activeSelf);
 			Assert.Equal("Bowling", Get<Image>("Interface/panelBallWon/ballWon").sprite.name);
 			Assert.Equal("Congratulations! You reached more than 500 meters", Get<Text>("Interface/panelBallWon/recordText").text);
-			foreach (string next in new[] { "Tennis", "Football", null })
+			foreach (string next in new[] { "Tennis", "Football" })
 			{
 				Run("press Interface/panelBallWon/accept");
-				Assert.Equal(next, next == null ? null : Get<Image>("Interface/panelBallWon/ballWon").sprite.name);
+				Assert.Equal(next, Get<Image>("Interface/panelBallWon/ballWon").sprite.name);
 			}
+			Run("press Interface/panelBallWon/accept");
 			Assert.Equal((1, 1, 1), (PlayerPrefs.GetInt("B2"), PlayerPrefs.GetInt("B3"), PlayerPrefs.GetInt("B4")));
 			Assert.True(Obj("Interface/panelRetry").activeSelf && !Obj("Interface/panelBallWon").activeSelf);
 

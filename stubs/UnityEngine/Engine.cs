@@ -42,6 +42,7 @@ namespace UnityEngine
 			PlayerPrefs.Open(prefsFile);
 			Random.generator = seed == null ? new System.Random() : new System.Random(seed.Value);
 			Time.timeScale = 1f;
+			Time.frames = 0;
 			quit = false;
 		}
 
@@ -112,15 +113,23 @@ namespace UnityEngine
 
 		static bool Runs(MonoBehaviour b) => !b.destroyed && b.started && b.enabled && b.gameObject.activeInHierarchy;
 
-		static void Frame()
+		// Start for the components not yet started; the host runs it too before it hands input to the scripts.
+		public static void StartPending()
 		{
-			Time.time += FrameTime * Time.timeScale;
 			foreach (MonoBehaviour b in Active<MonoBehaviour>())
 				if (!b.destroyed && b.awoken && !b.started && b.enabled && b.gameObject.activeInHierarchy)
 				{
 					b.started = true;
 					Send(b, "Start");
 				}
+		}
+
+		static void Frame()
+		{
+			Time.frames += Time.timeScale;
+			// A coroutine started in this frame first resumes in the next one.
+			var waiting = coroutines.ToList();
+			StartPending();
 			if (Time.timeScale > 0)
 			{
 				Time.inFixedStep = true;
@@ -129,7 +138,7 @@ namespace UnityEngine
 				Time.inFixedStep = false;
 			}
 			foreach (MonoBehaviour b in Active<MonoBehaviour>()) if (Runs(b)) Send(b, "Update");
-			foreach (var c in coroutines.ToList())
+			foreach (var c in waiting.Where(coroutines.Contains))
 			{
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy || !Advance(c.routine)) coroutines.Remove(c);
 			}

@@ -88,8 +88,8 @@ namespace UnityEngine
 
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public string tag => gameObject.tag;
+		public override string name => gameObject.name;
 
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 	}
@@ -111,8 +111,6 @@ namespace UnityEngine
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, time = Time.time + time, rate = repeatRate });
 
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
 	}
 
 	public class Transform : Component
@@ -169,10 +167,6 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation) => position += rotation * translation;
 
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(x, y, z);
-			else rotation = Quaternion.Euler(x, y, z) * rotation;
-		}
+		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => localRotation = localRotation * Quaternion.Euler(x, y, z);
 	}
 }

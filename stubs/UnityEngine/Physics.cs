@@ -11,15 +11,10 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 		public bool useGravity { get; set; } = true;
-		public float mass { get; set; } = 1f;
 		public RigidbodyConstraints constraints { get; set; }
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			float step = mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.fixedDeltaTime : 1f;
-			float perMass = mode == ForceMode.Force || mode == ForceMode.Impulse ? 1f / mass : 1f;
-			velocity += force * (step * perMass);
-		}
+		// Every body weighs 1, so a force and an acceleration act alike.
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += force * Time.fixedDeltaTime;
 
 		internal bool Frozen(int axis) => ((int)constraints & (2 << axis)) != 0;
 
@@ -34,13 +29,11 @@ namespace UnityEngine
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 	}
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 	}
 
@@ -71,7 +64,7 @@ namespace UnityEngine
 		// The push that takes the sphere out of the box, or null when they do not touch.
 		static Vector3? Penetration(Vector3 c, float r, BoxCollider box)
 		{
-			Vector3 scale = box.transform.lossyScale, boxCenter = box.transform.position + Vector3.Scale(box.center, scale);
+			Vector3 scale = box.transform.lossyScale, boxCenter = box.transform.position;
 			Vector3 half = Vector3.Scale(box.size, scale) / 2f;
 			half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
 			Vector3 min = boxCenter - half, max = boxCenter + half;
@@ -95,7 +88,7 @@ namespace UnityEngine
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
 		{
 			List<Collider> found = Engine.Active<BoxCollider>().Where(b => b.enabled && Penetration(position, radius - ContactSlop, b) != null).Cast<Collider>().ToList();
-			found.AddRange(Engine.Active<SphereCollider>().Where(s => s.enabled && Vector3.Distance(s.transform.position + s.center, position) <= radius + Radius(s)));
+			found.AddRange(Engine.Active<SphereCollider>().Where(s => s.enabled && Vector3.Distance(s.transform.position, position) <= radius + Radius(s)));
 			return found.ToArray();
 		}
 
@@ -107,9 +100,6 @@ namespace UnityEngine
 				if (body.useGravity) body.velocity += gravity * dt;
 				body.velocity = body.KeepFrozen(body.velocity, Vector3.zero);
 				body.transform.position += body.velocity * dt;
-				Vector3 w = body.angularVelocity;
-				if ((body.constraints & RigidbodyConstraints.FreezeRotation) == 0 && w.magnitude > 0)
-					body.transform.rotation = Quaternion.Euler(w.x * dt * 57.29578f, w.y * dt * 57.29578f, w.z * dt * 57.29578f) * body.transform.rotation;
 			}
 
 			List<BoxCollider> boxes = Engine.Active<BoxCollider>().Where(b => b.enabled).ToList();
@@ -121,7 +111,7 @@ namespace UnityEngine
 				if (sphere == null || !sphere.enabled) continue;
 				foreach (BoxCollider box in boxes.Where(b => b.gameObject != body.gameObject))
 				{
-					Vector3? push = Penetration(sphere.transform.TransformPoint(sphere.center), Radius(sphere), box);
+					Vector3? push = Penetration(sphere.transform.position, Radius(sphere), box);
 					if (push == null) continue;
 					Vector3 p = push.Value;
 					body.transform.position = body.KeepFrozen(body.transform.position + p, body.transform.position);

@@ -12,7 +12,10 @@ namespace UnityEngine
 	{
 		internal static bool inFixedStep;
 
-		public static float time { get; internal set; }
+		// Counted in frames, each scaled by timeScale, so that no float sum drifts.
+		internal static double frames;
+
+		public static float time => (float)(frames * Engine.FrameTime);
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime => Engine.FrameTime;
 		public static float unscaledDeltaTime => Engine.FrameTime;
@@ -77,7 +80,6 @@ namespace UnityEngine
 				switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
 				{
 					case "ca": return SystemLanguage.Catalan;
-					case "en": return SystemLanguage.English;
 					case "fr": return SystemLanguage.French;
 					case "de": return SystemLanguage.German;
 					case "it": return SystemLanguage.Italian;

@@ -32,10 +32,7 @@ namespace UnityEngine.UI
 	{
 		public Color color { get; set; } = Color.white;
 
-		// The alpha that the graphic is fading to.
-		public float fadeAlpha { get; private set; } = 1f;
-
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => fadeAlpha = alpha;
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
 	}
 
 	public class Text : Graphic

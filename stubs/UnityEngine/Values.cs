@@ -144,32 +144,26 @@ namespace UnityEngine
 		}
 	}
 
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public enum KeyCode { Escape = 27 }
 
-	public enum SystemLanguage { Catalan, English, French, German, Italian, Portuguese, Spanish, Unknown }
+	public enum SystemLanguage { Catalan, French, German, Italian, Portuguese, Spanish, Unknown }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Acceleration }
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
 		None = 0,
-		FreezePositionX = 2,
 		FreezePositionY = 4,
 		FreezePositionZ = 8,
-		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
 		FreezeAll = 126
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Stationary, Ended }
 
 	public struct Touch
 	{
