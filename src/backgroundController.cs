@@ -83,9 +83,10 @@ public class backgroundController : MonoBehaviour {
 	int backHeight;
 	void LateUpdate () {
 		if(player.transform.position.y <= 30f){
-			// Only repaints when the height changed by more than 0.05 since the last frame, which
+			// Only repaints when the height changed by more than 0.05 since the last repaint, which
 			// avoids sampling the list on every frame.
 			if(Math.Abs(player.transform.position.y - prevPlayerY) > 0.05f){
+				prevPlayerY = player.transform.position.y;
 				float backMaxY = (30f - bottomMargin.position.y)/100;
 				float toPaint = player.transform.position.y/(backMaxY);
 				
@@ -100,8 +101,6 @@ public class backgroundController : MonoBehaviour {
 				background.color = new Color(background.color.r, background.color.g, background.color.b, 0.3f);
 			}
 		}
-
-		prevPlayerY = player.transform.position.y;
 
 		// A new batch of clouds starts every metersToCloud (10) units of rightward travel.
 		if(player.transform.position.x - lastCloudPos > metersToCloud){
@@ -135,18 +134,17 @@ public class backgroundController : MonoBehaviour {
 			pos.x += 20;
 		}
 
-		// The int Random.Range excludes its upper bound, so the last prefab in clouds is never
-		// chosen.
-		GameObject prefab = clouds[UnityEngine.Random.Range(0, clouds.Length-1)];
+		// The int Random.Range excludes its upper bound, so every prefab in clouds can be chosen.
+		GameObject prefab = clouds[UnityEngine.Random.Range(0, clouds.Length)];
 		GameObject cloud = Instantiate(prefab, pos, prefab.transform.rotation);
 	}
 
     //Checks if any cloud is too close to the position
 	bool positionUsedByAnotherCloud(Vector3 pos){
 		foreach(GameObject item in GameObject.FindGameObjectsWithTag("cloud")){
-			// One close axis is enough to reject, so a cloud within 1.5 vertically counts as a
-			// clash even when it is far away horizontally.
-			if(Math.Abs(item.transform.position.y - pos.y) < 1.5f || Math.Abs(item.transform.position.x - pos.x) < 3f){
+			// Both axes must be close to reject, so a cloud within 1.5 vertically but far away
+			// horizontally is no clash.
+			if(Math.Abs(item.transform.position.y - pos.y) < 1.5f && Math.Abs(item.transform.position.x - pos.x) < 3f){
 				return true;
 			}
 		}

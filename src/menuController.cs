@@ -349,9 +349,13 @@ public class menuController : MonoBehaviour
 
     public void ClearPlayerPrefs()
     {
-        // Also clears the sound keys and the daily video data; those are written again only by
-        // Awake and the next availability check.
+        // Also clears the sound keys and the daily video data. Awake and the two lines below write
+        // back at once the defaults that the menu and the game read; the video data waits for the
+        // next availability check.
         PlayerPrefs.DeleteAll();
+        Awake();
+        PlayerPrefs.SetInt("B1", 1);
+        PlayerPrefs.SetInt("CURBALL", 1);
     }
 
     public void LoadChallenge(int number)

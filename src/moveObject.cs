@@ -20,7 +20,7 @@ public class moveObject : MonoBehaviour
                     moveTo == Direction.Left ? new Vector3(originalPos.x - quantityMove, originalPos.y, originalPos.z) : moveTo == Direction.Right ? new Vector3(originalPos.x + quantityMove, originalPos.y, originalPos.z) : originalPos;
         // Step size per tick: with quantityMove 1, duration 1 and refreshRate 0.025 that is 40
         // ticks of 0.025, so one pass takes about duration seconds.
-        unit = quantityMove / (duration / refreshRate);
+        unit = Mathf.Abs(quantityMove) / (duration / refreshRate);
         InvokeRepeating("MoveIn", 0, refreshRate);
     }
 

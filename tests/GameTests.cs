@@ -116,6 +116,7 @@ namespace Tests
 		{
 			Play();
 			Get<baseGenerator>("GameController").ringProb = 100;
+			Get<baseGenerator>("GameController").obstacleProb = 0;
 			StopNext();
 			Transform ring = StopNext().transform.Find("ring1(Clone)").Find("ring");
 			Until(() => PlayerPrefs.GetInt("GQTY") == 5, 10);
@@ -123,11 +124,12 @@ namespace Tests
 			Until(() => ring == null, 3);
 
 			GameObject gem = Bases[0].GetComponent<baseController>().gems[1];
+			int before = PlayerPrefs.GetInt("GQTY");
 			Object.Instantiate(gem, Ball.transform.position, Quaternion.identity);
 			Engine.Step(2);
 			Object.Instantiate(gem, Ball.transform.position, Quaternion.identity);
 			Engine.Step(2);
-			Assert.Equal((15, "+10"), (PlayerPrefs.GetInt("GQTY"), Get<Text>("Interface/gemsSum").text));
+			Assert.Equal((before + 10, "+10"), (PlayerPrefs.GetInt("GQTY"), Get<Text>("Interface/gemsSum").text));
 			Engine.Wait(1f);
 			Object.Instantiate(gem, Ball.transform.position, Quaternion.identity);
 			Engine.Step(2);
@@ -209,12 +211,15 @@ namespace Tests
 		public void PropsMoveSpinAndDrift()
 		{
 			Transform title = Obj("canvas/title").transform;
+			moveObject down = new GameObject("down", typeof(moveObject)).GetComponent<moveObject>();
+			down.quantityMove = -1;
 			Engine.Wait(1.5f);
 			Assert.InRange(title.position.y, 5.2f, 5.8f);
 			Engine.Wait(1.5f);
 			Assert.InRange(title.position.y, 10.6f, 11f);
 			Engine.Wait(3f);
 			Assert.InRange(title.position.y, -0.2f, 0.2f);
+			Assert.InRange(down.transform.localPosition.y, -1.1f, 0.1f);
 			Transform play = Obj("canvas/play").transform;
 			float[] scales = Enumerable.Range(0, 200).Select(i => { Engine.Step(); return play.localScale.x; }).ToArray();
 			Assert.True(scales.Max() >= 1.1f && scales.Max() < 1.12f);
@@ -229,6 +234,7 @@ namespace Tests
 			Assert.Equal(Quaternion.Euler(0, 90, 0).ToString(), gem.transform.rotation.ToString());
 
 			Get<baseGenerator>("GameController").ringProb = 100;
+			Get<baseGenerator>("GameController").obstacleProb = 0;
 			StopNext();
 			Transform ring = StopNext().transform.Find("ring1(Clone)");
 			Engine.Wait(0.5f);

@@ -24,6 +24,11 @@ namespace Tests
 				Run("scene menu");
 				Assert.Equal("ES", PlayerPrefs.GetString("LANG"));
 				Assert.Equal("COLECCIÓN", Get<Text>("canvas/collection/collectionLabel").text);
+
+				CultureInfo.CurrentUICulture = new CultureInfo("pt-PT");
+				PlayerPrefs.DeleteAll();
+				Run("scene menu");
+				Assert.Equal(("PT", "COLLECTION"), (PlayerPrefs.GetString("LANG"), Get<Text>("canvas/collection/collectionLabel").text));
 			}
 			finally { CultureInfo.CurrentUICulture = culture; }
 		}
@@ -128,7 +133,7 @@ namespace Tests
 
 			PlayerPrefs.SetInt("GQTY", 40);
 			Run("press canvas/panelAllBall/back", "key escape", "press canvas/panelExit/reset");
-			Assert.False(PlayerPrefs.HasKey("GQTY") || PlayerPrefs.HasKey("B1"));
+			Assert.Equal((false, 1), (PlayerPrefs.HasKey("GQTY"), PlayerPrefs.GetInt("CURBALL")));
 			Run("press canvas/panelExit/yes");
 			Assert.True(Engine.HasQuit);
 		}

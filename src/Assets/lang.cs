@@ -14,7 +14,7 @@ namespace Assets {
 
 		/// <summary>
 		/// Each entry maps a language key ("ES" or "EN") to the same text; a LANG value without a
-		/// key here throws on lookup.
+		/// key here, such as PT, shows the EN text.
 		/// </summary>
 		private List<Dictionary<string, string>> dictionary = new List<Dictionary<string, string>> {
 			new Dictionary<string, string>() { {"ES", "Toca para jugar!"}, {"EN", "Tap to start!"} },
@@ -42,7 +42,8 @@ namespace Assets {
 			if (GetComponent<Text> ()) {
 				// Sets the language first when none is stored, so the lookup below has a key.
 				if (PlayerPrefs.HasKey ("LANG") == false) options.InitLanguage ();
-				GetComponent<Text> ().text = dictionary[charIndex][PlayerPrefs.GetString ("LANG")];
+				string text;
+				GetComponent<Text> ().text = dictionary[charIndex].TryGetValue (PlayerPrefs.GetString ("LANG"), out text) ? text : dictionary[charIndex]["EN"];
 			}
 		}
 	}
