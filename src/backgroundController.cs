@@ -136,7 +136,7 @@ public class backgroundController : MonoBehaviour {
 
 		// The int Random.Range excludes its upper bound, so every prefab in clouds can be chosen.
 		GameObject prefab = clouds[UnityEngine.Random.Range(0, clouds.Length)];
-		GameObject cloud = Instantiate(prefab, pos, prefab.transform.rotation);
+		Instantiate(prefab, pos, prefab.transform.rotation);
 	}
 
     //Checks if any cloud is too close to the position

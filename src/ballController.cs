@@ -181,8 +181,7 @@ public class ballController : MonoBehaviour {
 		GetComponent<Rigidbody>().velocity = new Vector3(GetComponent<Rigidbody>().velocity.x, 0, 0);
 		GetComponent<Rigidbody>().angularVelocity = new Vector3(GetComponent<Rigidbody>().angularVelocity.y, 0, 0);
 
-		float JumpStrength = currentBall.jump;
-		rigidbody.AddForce(Vector3.up*(JumpStrength), ForceMode.Force);
+		rigidbody.AddForce(Vector3.up*currentBall.jump, ForceMode.Force);
 
 
 		isJumping = true;

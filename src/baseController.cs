@@ -56,10 +56,6 @@ public class baseController : MonoBehaviour {
 			float fator = playerInitSpeed / minSpeed;
 			speed = speed*fator;
 
-			float checkPointsMultiplier = player.GetComponent<ballController>().checkpointsMultiplier;
-
-			float velocToIncrement = speed*(checkPointsMultiplier * player.GetComponent<ballController>().checkpointsReached);
-			float baseSpeed = speed + (velocToIncrement/100);
 			speed = speed + (speed*(((player.GetComponent<ballController>().checkpointsMultiplier/1.5f) * player.GetComponent<ballController>().checkpointsReached))/100);
 		}else{
 			ChangeAlpha(transform);

@@ -375,7 +375,7 @@ public class interfaceController : MonoBehaviour {
 		result = Math.Min(100, Math.Max(0, result));
 		challengeProgressPercent = result;
 
-		challengeProgress.transform.Find("progress").GetComponent<Image>().fillAmount = (float)Math.Max(0, result / 100);
+		challengeProgress.transform.Find("progress").GetComponent<Image>().fillAmount = Math.Max(0, result / 100);
 		challengeProgress.transform.Find("progressNumber").GetComponent<Text>().text = Math.Round(Math.Max(0, result), 0).ToString("0") + "%";
 
 		if (result >= 100) ShowGameResult();

@@ -144,7 +144,7 @@ public class menuController : MonoBehaviour
     public void LoadUserStats()
     {
         userGems.text = PlayerPrefs.GetInt("GQTY").ToString();
-        userRecord.text = Math.Round((double)PlayerPrefs.GetFloat("MAXSCORE"), 1).ToString("0.0");
+        userRecord.text = Math.Round(PlayerPrefs.GetFloat("MAXSCORE"), 1).ToString("0.0");
     }
 
     IEnumerator LoadScene()

@@ -7,8 +7,7 @@ public class ringChecker : MonoBehaviour
     /// </summary>
     void OnCollisionEnter(Collision collision)
     {
-        GameObject gameobject = collision.collider.gameObject;
-        if (gameobject.name == "itemsPicker")
+        if (collision.collider.gameObject.name == "itemsPicker")
             Destroy(this.gameObject);
     }
 }

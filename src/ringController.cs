@@ -61,8 +61,7 @@ public class ringController : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        GameObject gameobject = collision.collider.gameObject;
-        if (gameobject.name == "itemsPicker")
+        if (collision.collider.gameObject.name == "itemsPicker")
         {
             // Shrinks the ring without the sound, effect or gems.
             isDone = true;
