@@ -187,10 +187,10 @@ public class baseController : MonoBehaviour {
 		}
 	}
 
-	int GetGemsQuantity(int mP){
-		// Draws from a weighted table, where mP limits how far in the draw can reach, so with mP=2
-		// it returns 1 or 2 at a ratio of 175 to 150.
-		int max = (mP==1) ? 175 : (mP==2) ? 325 : (mP==3) ? 465 : (mP==4) ? 590 : (mP==5) ? 700 : (mP==6) ? 790 : (mP==7) ? 865 : (mP==8) ? 925 : (mP==9) ? 970 : 1000;
+	int GetGemsQuantity(int maxQuantity){
+		// Draws from a weighted table, where maxQuantity limits how far in the draw can reach, so
+		// with maxQuantity=2 it returns 1 or 2 at a ratio of 175 to 150.
+		int max = (maxQuantity==1) ? 175 : (maxQuantity==2) ? 325 : (maxQuantity==3) ? 465 : (maxQuantity==4) ? 590 : (maxQuantity==5) ? 700 : (maxQuantity==6) ? 790 : (maxQuantity==7) ? 865 : (maxQuantity==8) ? 925 : (maxQuantity==9) ? 970 : 1000;
 		int[] vals = new int[1000];
 		for(int i=0; i<175; i++){ vals[i] = 1; }
 		for(int i=175; i<325; i++){ vals[i] = 2; }

@@ -95,7 +95,7 @@ public class baseGenerator : MonoBehaviour {
     private Vector3 ReduceSize(Vector3 original){
         // Integer division floors before Floor is applied, so the size shrinks by 5% for every two
         // checkpoints, up to a maximum of 50%.
-        float BaseReduction = Mathf.Min(maxBaseReduction, baseReduction * Mathf.Floor(player.GetComponent<ballController>().checkpointsReached/2));
-        return new Vector3(original.x, original.y, original.z - ((original.z*BaseReduction)/100));
+        float reduction = Mathf.Min(maxBaseReduction, baseReduction * Mathf.Floor(player.GetComponent<ballController>().checkpointsReached/2));
+        return new Vector3(original.x, original.y, original.z - ((original.z*reduction)/100));
     }
 }

@@ -109,11 +109,11 @@ public class menuController : MonoBehaviour
             // day and grants the daily allowance right away.
             PlayerPrefs.SetString("CHECKLR", DateTime.UtcNow.AddDays(-5).ToString());
         }
-        DateTime LstRewardedDate = Convert.ToDateTime(PlayerPrefs.GetString("CHECKLR"));
+        DateTime lastRewardedDate = Convert.ToDateTime(PlayerPrefs.GetString("CHECKLR"));
         // Compares calendar day, month and year rather than elapsed time, so the allowance resets
         // at the first check on a new UTC date, even a minute after midnight, and not 24 hours
         // after the last reset.
-        if (LstRewardedDate.Day != DateTime.UtcNow.Day || LstRewardedDate.Month != DateTime.UtcNow.Month || LstRewardedDate.Year != DateTime.UtcNow.Year)
+        if (lastRewardedDate.Day != DateTime.UtcNow.Day || lastRewardedDate.Month != DateTime.UtcNow.Month || lastRewardedDate.Year != DateTime.UtcNow.Year)
         {
             PlayerPrefs.SetString("CHECKLR", DateTime.UtcNow.ToString());
             // Refills the daily allowance to 3 videos; the count only drops in CheckRewardedDone

@@ -96,8 +96,8 @@ namespace Assets
 			{
 				// Sem registro anterior, usa cinco minutos atrás, o que libera o anúncio. Se a
 				// data salva não puder ser lida, o catch também libera.
-				DateTime lastP = PlayerPrefs.HasKey("PREVAD") ? Convert.ToDateTime(PlayerPrefs.GetString("PREVAD")) : DateTime.UtcNow.AddMinutes(-5);
-				if ((DateTime.UtcNow - lastP).TotalMinutes >= 1)
+				DateTime lastAd = PlayerPrefs.HasKey("PREVAD") ? Convert.ToDateTime(PlayerPrefs.GetString("PREVAD")) : DateTime.UtcNow.AddMinutes(-5);
+				if ((DateTime.UtcNow - lastAd).TotalMinutes >= 1)
 				{
 					return true;
 				}
